@@ -47,9 +47,8 @@ public class Scrollview : MonoBehaviour
     public void Awake()
     {
 
-        // Starts from the saved selection. The current slot is written back every frame under a
-        // different key.
-        numberslide = PlayerPrefs.GetInt("NumPlayerSelecionado");
+        // Starts from the saved selection, the slot that Update writes back every frame.
+        numberslide = PlayerPrefs.GetInt("NumerodaPosDoSlideDePlayers");
 
 
 
