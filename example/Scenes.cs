@@ -53,9 +53,7 @@ public static class Scenes
                     Frames(Step, null);
                     break;
                 case "stay":
-                    GameObject trigger = Make("Trigger", word[1], fighter.transform.position);
-                    Engine.scene.Remove(trigger);
-                    Frames(Number(word[2]), trigger.AddComponent<Collider>());
+                    Frames(Number(word[2]), Prefab("Trigger", word[1]).AddComponent<Collider>());
                     break;
                 case "send":
                     fighter.gameObject.SendMessage(word[1], SendMessageOptions.RequireReceiver);
@@ -175,7 +173,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// An object kept out of the scene, for the scripts to copy.
+    /// An object kept out of the scene: one for the scripts to copy, or the trigger of a stay.
     /// </summary>
     static GameObject Prefab(string name, string tag)
     {
