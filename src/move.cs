@@ -115,18 +115,22 @@ public class move : MonoBehaviour
         // Heals can push life past 3. It is pulled back here, before the zero check.
         if (vida > 3)
             vida = 3;
-        if (vida == 0)
+        if (vida <= 0)
         {
             Derrota.SendMessage("Perdeu", SendMessageOptions.DontRequireReceiver);
             Destroy(gameObject, 0.5f);
+            enabled = false;
         }
         if (tocandoemGUIs == true)
         {
-            tGUI = -Time.deltaTime;
+            tGUI -= Time.deltaTime;
             if (tGUI < 0)
                 tGUI = 0;
             if (tGUI == 0)
+            {
                 tocandoemGUIs = false;
+                tGUI = 3;
+            }
         }
 
         // The exact zero test holds because the countdown below is clamped to 0 rather than left
@@ -431,7 +435,7 @@ public class move : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call takes one life and tells the bar. At 0, Update reports the loss.
+    /// Each call takes one life and tells the bar. At 0 or below, Update reports the loss once.
     /// </summary>
     public void MenosVida()
     {

@@ -81,13 +81,15 @@ AdvertisementHandler.LevelOfDebug.Normal
 
         bool pausado = true;
 
-        // Looked up every frame, so a fighter spawned or replaced later is still reached.
+        // Looked up every frame, so a fighter spawned or replaced later is still reached. After a
+        // defeat there is none, and the menu still works.
         Player = GameObject.FindGameObjectWithTag("Player");
 
         if (Input.GetMouseButtonDown(0) && BotaoPause.HitTest(Input.mousePosition) && paused == false) // Pausa
         {
             // Stops the fighter so the tap on the button is not taken as a move order.
-            Player.SendMessage("TocandoGUIs", SendMessageOptions.DontRequireReceiver);
+            if (Player != null)
+                Player.SendMessage("TocandoGUIs", SendMessageOptions.DontRequireReceiver);
 
             paused = true;
             soundPause.Play();
@@ -100,7 +102,8 @@ AdvertisementHandler.LevelOfDebug.Normal
 
         else if (Input.GetMouseButtonDown(0) && BotaoPause.HitTest(Input.mousePosition) && paused == pausado)
         {
-            Player.SendMessage("TocandoGUIs", SendMessageOptions.DontRequireReceiver);
+            if (Player != null)
+                Player.SendMessage("TocandoGUIs", SendMessageOptions.DontRequireReceiver);
 
             paused = false;
             listener.enabled = true;
@@ -116,7 +119,8 @@ AdvertisementHandler.LevelOfDebug.Normal
 
         if (Input.GetMouseButtonDown(0) && Resume.HitTest(Input.mousePosition) && paused == pausado) // Resume
         {
-            Player.SendMessage("TocandoGUIs", SendMessageOptions.DontRequireReceiver);
+            if (Player != null)
+                Player.SendMessage("TocandoGUIs", SendMessageOptions.DontRequireReceiver);
 
             paused = false;
             listener.enabled = true;
@@ -162,6 +166,8 @@ AdvertisementHandler.LevelOfDebug.Normal
     public IEnumerator StopAudio()
     {
         yield return new WaitForSeconds(0.1f);
+        if (paused == false)
+            yield break;
         listener.enabled = false;
         Time.timeScale = 0;
 

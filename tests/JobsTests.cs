@@ -10,6 +10,7 @@ public abstract class SceneTests
     protected SceneTests()
     {
         Time.timeScale = 1;
+        Input.buttonsHeld.Clear();
     }
 
     protected static string Run(params string[] lines)
@@ -59,8 +60,16 @@ public class GameTests : SceneTests
     public void TapOnSpecialOrPauseButtonDoesNotMoveFighter()
     {
         Load();
+        // A press held on the button is a GUI touch for 3 seconds, each time it is pressed.
+        Input.buttonsHeld.Add("Fire3");
         Run(Special, "wait 0.5");
         Assert.Equal(new Vector3(), fighter.destinationPosition);
+        Input.buttonsHeld.Clear();
+        Run("wait 3");
+        Input.buttonsHeld.Add("Fire3");
+        Run(Special, "wait 0.5");
+        Assert.Equal(new Vector3(), fighter.destinationPosition);
+        Input.buttonsHeld.Clear();
         Run(PauseButton, "wait 0.5", PauseButton, "wait 0.5");
         Assert.Equal(new Vector3(), fighter.transform.position);
     }
@@ -119,11 +128,16 @@ public class GameTests : SceneTests
     public void LastLifeLostDestroysFighterHalfASecondLater()
     {
         Load();
-        Run("send MenosVida", "send MenosVida", "send MenosVida", "wait 0.4");
+        // The last two hits land in one frame and take life below zero.
+        Run("send MenosVida", "send MenosVida");
+        fighter.MenosVida();
+        Run("send MenosVida", "wait 0.4");
         Assert.Equal(0, Scenes.bar.coracao.Count(h => h.active));
         Assert.Equal(1, Count("Player"));
         Run("wait 0.2");
         Assert.Equal(0, Count("Player"));
+        Run(PauseButton, "wait 0.1");
+        Assert.True(Scenes.menu.Resume.active);
     }
 
     [Fact]
