@@ -1,5 +1,5 @@
-// Stand-in for the third-party ad plug-in that pause.cs calls. It keeps the banner's settings and
-// whether ads are on and shown; it shows nothing and calls no network.
+// Stand-in for the third-party ad plug-in that pause.cs calls. It keeps whether ads are on and
+// shown; it shows nothing and calls no network.
 public static class AdvertisementHandler
 {
     public enum AdvSize { BANNER }
@@ -9,7 +9,6 @@ public static class AdvertisementHandler
     public enum AnimationOutType { ZOOM_OUT }
     public enum LevelOfDebug { Normal }
 
-    public static object[] settings;
     public static bool enabled;
     public static bool shown;
 
@@ -17,7 +16,6 @@ public static class AdvertisementHandler
         Position otherPosition, bool sizeByDpi, string className, AnimationInType animationIn,
         AnimationOutType animationOut, LevelOfDebug debugLevel)
     {
-        settings = new object[] { adUnitId, size, orientation, position, otherPosition, sizeByDpi, className, animationIn, animationOut, debugLevel };
     }
 
     public static void EnableAds()

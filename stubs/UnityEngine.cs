@@ -648,14 +648,11 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
-
+        /// <summary>
+        /// No physics runs here: the start hands collisions to the fighter itself.
+        /// </summary>
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
         {
-            if (ignore)
-                ignoredLayers.Add((layer1, layer2));
-            else
-                ignoredLayers.Remove((layer1, layer2));
         }
     }
 
