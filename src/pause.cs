@@ -73,13 +73,8 @@ AdvertisementHandler.LevelOfDebug.Normal
 
     }
 
-    /// <summary>
-    /// pausado never changes, so comparisons with it just test paused == true.
-    /// </summary>
     public void Update()
     {
-
-        bool pausado = true;
 
         // Looked up every frame, so a fighter spawned or replaced later is still reached. After a
         // defeat there is none, and the menu still works.
@@ -100,7 +95,7 @@ AdvertisementHandler.LevelOfDebug.Normal
 
         }
 
-        else if (Input.GetMouseButtonDown(0) && BotaoPause.HitTest(Input.mousePosition) && paused == pausado)
+        else if (Input.GetMouseButtonDown(0) && BotaoPause.HitTest(Input.mousePosition) && paused == true)
         {
             if (Player != null)
                 Player.SendMessage("TocandoGUIs", SendMessageOptions.DontRequireReceiver);
@@ -117,7 +112,7 @@ AdvertisementHandler.LevelOfDebug.Normal
 
         }
 
-        if (Input.GetMouseButtonDown(0) && Resume.HitTest(Input.mousePosition) && paused == pausado) // Resume
+        if (Input.GetMouseButtonDown(0) && Resume.HitTest(Input.mousePosition) && paused == true) // Resume
         {
             if (Player != null)
                 Player.SendMessage("TocandoGUIs", SendMessageOptions.DontRequireReceiver);
@@ -134,7 +129,7 @@ AdvertisementHandler.LevelOfDebug.Normal
 
         }
 
-        if (Input.GetMouseButtonDown(0) && BackToMenu.HitTest(Input.mousePosition) && paused == pausado) // Volta ao menu
+        if (Input.GetMouseButtonDown(0) && BackToMenu.HitTest(Input.mousePosition) && paused == true) // Volta ao menu
         {
 
             PlayerPrefs.SetInt("NumeroDoLoad", 1);
