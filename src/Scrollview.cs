@@ -95,7 +95,7 @@ public class Scrollview : MonoBehaviour
         // Slot 2 costs 400 coins and shows the preview from cam3.
         if (numberslide == 2) // fogo, natu
         {
-            MoedasParaAbrirPlayer.text = "400".ToString();
+            MoedasParaAbrirPlayer.text = "400";
             Sasuke();
 
            
@@ -111,7 +111,7 @@ public class Scrollview : MonoBehaviour
         // Slot 3 shows no price and uses cam1.
         if (numberslide == 3) // gelo, naruto
         {
-            MoedasParaAbrirPlayer.text = " ".ToString();
+            MoedasParaAbrirPlayer.text = " ";
             Naruto();
 
            
@@ -124,7 +124,7 @@ public class Scrollview : MonoBehaviour
         // Slot 4 costs 100 coins and uses cam2.
         if (numberslide == 4) // terra, kaka
         {
-            MoedasParaAbrirPlayer.text = "100".ToString();
+            MoedasParaAbrirPlayer.text = "100";
             Kakashi();
 
             kakashi.guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
@@ -136,7 +136,7 @@ public class Scrollview : MonoBehaviour
         // Slot 5 costs 200 coins and uses cam4.
         if (numberslide == 5) // ar, tobirama
         {
-            MoedasParaAbrirPlayer.text = "200".ToString();
+            MoedasParaAbrirPlayer.text = "200";
             Tobirama();
 
             tobirama.guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
