@@ -32,7 +32,6 @@ public class spanwPointTime : MonoBehaviour
     /// </summary>
     public void Awake()
     {
-        PlayerPrefs.GetInt("NumeroDaFase");
         numerodafase = PlayerPrefs.GetInt("NumeroDaFase");
     }
 
@@ -92,7 +91,7 @@ public class spanwPointTime : MonoBehaviour
 
         if (numerodafase == 7)
         {
-            amountEnemies = 50; ;
+            amountEnemies = 50;
             yieldTimeMin = 2;
             yieldTimeMax = 3;
 
