@@ -242,10 +242,7 @@ public class move : MonoBehaviour
 
 
 
-                Vector3 targetpoint = ray.GetPoint(hitdist);
-                Quaternion rocket = Quaternion.LookRotation(targetpoint - transform.position);
-
-                myTransform.rotation = rocket;
+                myTransform.rotation = Quaternion.LookRotation(destinationPosition - transform.position);
             }
         }
         foreach (Touch touch in Input.touches)
@@ -261,10 +258,7 @@ public class move : MonoBehaviour
                     {
                         destinationPosition = ray.GetPoint(hitdist);
 
-                        Vector3 targetpoint = ray.GetPoint(hitdist);
-                        Quaternion rocket = Quaternion.LookRotation(targetpoint - transform.position);
-
-                        myTransform.rotation = rocket;
+                        myTransform.rotation = Quaternion.LookRotation(destinationPosition - transform.position);
                     }
                 }
             }
@@ -285,10 +279,10 @@ public class move : MonoBehaviour
     /// <summary>
     /// Heals only below full life. Recuperacao adds the rate limit.
     /// </summary>
-    public void OnTriggerStay(Collider addf)
+    public void OnTriggerStay(Collider other)
     {
         Debug.Log("Funfouuuuuuuuuuuuuuuuuuuu");
-        if (addf.gameObject.tag == "Barreira")
+        if (other.gameObject.tag == "Barreira")
         {
             Debug.Log("Funfouuuuuuuuuuuuuuuuuuuu");
             if (vida < 3)
